@@ -1,0 +1,34 @@
+using UnityEngine;
+using UnityEngine.UI;
+/// <summary>
+/// Swaps the Image on this object to the sprite for the chosen language, now and whenever
+/// menucontroller announces a change.
+/// </summary>
+public class imagelocalizationController : MonoBehaviour
+{
+    public Sprite[] localimage;
+    
+    // Start is called before the first frame update
+    void Start()
+    {
+        // Subscribes and never unsubscribes, so the event keeps a reference to this component
+        // after it is destroyed.
+        menucontroller.menucontrollerChangeLang += menucontrollerChangeLang;
+        menucontrollerChangeLang();
+    }
+
+    void menucontrollerChangeLang()
+    {
+            // The saved "lang" value, default 0, is used directly as an index. localimage needs an
+            // entry for every language index.
+            int lanc = PlayerPrefs.GetInt("lang",0);
+            GetComponent<Image>().sprite = localimage[lanc];
+    }
+
+    /// <summary>
+    /// Same lookup for any sprite array. It reads PlayerPrefs on every call.
+    /// </summary>
+    public static Sprite localization(Sprite[] sprite){
+        return sprite[PlayerPrefs.GetInt("lang",0)];
+    }
+}
