@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 /// <summary>
 /// Swaps the Image on this object to the sprite for the chosen language, now and whenever
-/// menucontroller announces a change.
+/// GameController announces a language change.
 /// </summary>
 public class imagelocalizationController : MonoBehaviour
 {
@@ -13,7 +13,7 @@ public class imagelocalizationController : MonoBehaviour
     {
         // Subscribes and never unsubscribes, so the event keeps a reference to this component
         // after it is destroyed.
-        menucontroller.menucontrollerChangeLang += menucontrollerChangeLang;
+        GameController.GameControllerChangeLang += menucontrollerChangeLang;
         menucontrollerChangeLang();
     }
 

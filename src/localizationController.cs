@@ -40,7 +40,7 @@ public class localizationController : MonoBehaviour
 
     }
 
-    public static string localization(string[] text)
+    public static string localization(params string[] text)
     {
         // The array must have an entry for the stored language value, or the index is out of
         // range.
