@@ -56,7 +56,7 @@ public class WordControllerTests
             Assert.Equal(w, words.word);
             words.addWordtoByList(w.ToUpper());
         }
-        Assert.Equal(12, picked.Count);
+        Assert.Equal(22, picked.Count);
     }
 
     [Fact]
