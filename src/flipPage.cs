@@ -121,6 +121,7 @@ public class flipPage : MonoBehaviour
         // parent is taken from the scene hierarchy here, overwriting whatever was set in the
         // inspector.
         parent = CurPageLeft.transform.parent;
+        delaySpeed = begindelayspeed;
         outpanel = firstpage;
         outpanel.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
         
@@ -215,7 +216,7 @@ public class flipPage : MonoBehaviour
         outpanel.SetActive(false);
         NextPageLayer.GetComponent<CanvasGroup>().blocksRaycasts = false;
         // Only the first finished menu turn uses the starting delay. Every later one uses
-        // continuedelayspeed, but delaySpeed starts at 1, so begindelayspeed is never read.
+        // continuedelayspeed.
         delaySpeed = continuedelayspeed;
         postflipPageNCurent(npage); 
         backPageStock.SetActive(true);

@@ -33,9 +33,7 @@ public class recorstop10 : MonoBehaviour
 
     public void cleartop()
     {
-        // This writes the key with no size suffix, so the per-size keys that OnEnable and
-        // setfieldsize read keep their rows.
-        PlayerPrefs.SetString("loadtabletop", string.Empty);
+        PlayerPrefs.SetString("loadtabletop" + fieldsize.ToString(), string.Empty);
         PlayerPrefs.Save();
         clearcontentlist();
     }
