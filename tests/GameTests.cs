@@ -12,7 +12,7 @@ public class GameTests
     wordController words;
 
     // A new run of the program: nothing pending, no saved preferences, no listeners left.
-    public static void Fresh(bool keepPrefs = false)
+    internal static void Fresh(bool keepPrefs = false)
     {
         Engine.Reset();
         if (!keepPrefs) PlayerPrefs.DeleteAll();

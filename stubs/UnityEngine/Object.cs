@@ -56,7 +56,8 @@ namespace UnityEngine
                 for (Type t = pair.Key.GetType(); t != typeof(Component); t = t.BaseType)
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
-                        if (f.IsDefined(typeof(NonSerializedAttribute))) continue;
+                        // As Unity serializes: public or [SerializeField] fields, not [NonSerialized] ones.
+                        if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsDefined(typeof(NonSerializedAttribute))) continue;
                         object v = f.GetValue(pair.Key);
                         Object mapped;
                         f.SetValue(pair.Value, v is Object o && map.TryGetValue(o, out mapped) ? mapped : v);
@@ -194,7 +195,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        [NonSerialized] internal bool awoken, started;
+        internal bool awoken, started;
 
         public static void print(object message) { Console.Error.WriteLine(message); }
 
@@ -275,8 +276,8 @@ namespace UnityEngine
 
     public class Transform : Component, IEnumerable
     {
-        [NonSerialized] internal Transform parentT;
-        [NonSerialized] internal List<Transform> children = new List<Transform>();
+        internal Transform parentT;
+        internal List<Transform> children = new List<Transform>();
         public Vector3 localEulerAngles;
         public Vector3 position;
 
