@@ -37,7 +37,8 @@ public class GameTests
 
     static string Text(GameObject o) { return o.GetComponent<Text>().text; }
     string Message() { return gui.panel_fastmessage.GetComponent<fastmessage>().text.text; }
-    string Dialog(string child) { return gui.panel_dialog.transform.Cast<Transform>().First(t => t.gameObject.name == child).GetComponent<Text>().text; }
+    static Text Child(GameObject parent, string name) { return parent.transform.Cast<Transform>().First(t => t.gameObject.name == name).GetComponent<Text>(); }
+    string Dialog(string child) { return Child(gui.panel_dialog, child).text; }
 
     void NewGame(int length, string word)
     {
@@ -244,7 +245,7 @@ public class GameTests
     public void LanguageChangeRelabelsAndStartsARussianGame()
     {
         Start();
-        Text newgame = gui.panel_menu.transform.Cast<Transform>().First(t => t.gameObject.name == "newgame").GetComponent<Text>();
+        Text newgame = Child(gui.panel_menu, "newgame");
         Assert.Equal("New game", newgame.text);
         game.setlang(0);
         Assert.Equal(0, PlayerPrefs.GetInt("lang"));
