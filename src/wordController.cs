@@ -38,8 +38,12 @@ public class wordController : MonoBehaviour {
 		}
 	}
 
+	/// <summary>
+	/// The hidden word's pool: the words of n letters that all differ, so that knowing every letter
+	/// means knowletters holds n of them.
+	/// </summary>
 	public void _setwordsanylitters(int n){
-		pool = dict.Keys.Where (w => w.Length == n).ToList ();
+		pool = dict.Keys.Where (w => w.Length == n && w.Distinct ().Count () == n).ToList ();
 	}
 
 	/// <summary>

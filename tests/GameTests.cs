@@ -194,7 +194,7 @@ public class GameTests
             game.startnextgame();
             rounds++;
         }
-        Assert.Equal(22, rounds);
+        Assert.Equal(20, rounds);
     }
 
     [Fact]

@@ -52,11 +52,13 @@ public class WordControllerTests
         for (string w = words._getwordanylitters(); w != string.Empty; w = words._getwordanylitters())
         {
             Assert.Equal(3, w.Length);
+            Assert.DoesNotContain(w, new[] { "bee", "egg" });
             Assert.True(picked.Add(w));
             Assert.Equal(w, words.word);
             words.addWordtoByList(w.ToUpper());
         }
-        Assert.Equal(22, picked.Count);
+        Assert.Equal(20, picked.Count);
+        Assert.True(words.check_word("bee"));
     }
 
     [Fact]
