@@ -32,6 +32,8 @@ while ((line = Console.ReadLine()) != null && line != "quit")
             scene.gui.panel_dialog.SetActive(false);
             break;
         case "menu":
+            foreach (GameObject panel in new[] { scene.gui.panel_dialog, scene.gui.panel_openwords, scene.gui.panel_openwords_dict })
+                panel.SetActive(false);
             scene.gui.openmenu();
             scene.gui.loadscore_level();
             break;
