@@ -19,14 +19,15 @@ public class Fader : MonoBehaviour {
 
     void OnEnable()
     {
-        if (autofade)
-        {
-            FadeMeIn();
-        }
-
+        // fillIn stops every coroutine, so it goes first and the fade-in it would stop starts after.
         if (autofill)
         {
             fillIn();
+        }
+
+        if (autofade)
+        {
+            FadeMeIn();
         }
     }
 
@@ -165,7 +166,7 @@ public class Fader : MonoBehaviour {
 
 
         canvasGroup.alpha = 0;
-        canvasGroup.blocksRaycasts = true;
+        canvasGroup.blocksRaycasts = false;
         yield return null;
 
 

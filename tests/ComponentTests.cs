@@ -45,6 +45,7 @@ public class ComponentTests
         fader.FadeMeOut();
         Engine.Run(2.1f);
         Assert.Equal(0, group.alpha);
+        Assert.False(group.blocksRaycasts);
         fader.FadeInDelayOut();
         Engine.Run(4.4f);
         Assert.True(panel.activeSelf);
