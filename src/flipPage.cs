@@ -75,15 +75,21 @@ public class flipPage : MonoBehaviour
     
     /// <summary>
     /// Menu jump to any page index. topage must be a valid index into Pages; equal to nlastopenpage
-    /// it takes the backward branch.
+    /// it does nothing.
     /// </summary>
     public void OpenPage(int topage) //функция вызываемая из меню
     {
+        if (topage == nlastopenpage) return;
         npage = topage;
         prevflipPageNCurent(topage);
         // Cuts off any turn still running. Its ending, which moves the page out of CurSubPanel and
-        // hides outpanel, is then skipped.
+        // hides outpanel, is done here instead.
         StopAllCoroutines();
+        if (CurSubPanel.transform.childCount > 0)
+        {
+            outpanel.SetActive(false);
+            CurSubPanel.transform.GetChild(0).SetParent(backparent);
+        }
         // Going forward, the page now open is put in the moving panel and peels away to show the
         // target behind. Going back, the target itself is put in the panel and swings in over the
         // open page.

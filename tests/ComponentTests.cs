@@ -184,6 +184,16 @@ public class ComponentTests
         Size(book, 300, 400);
         flip.backpagechangeresizesize();
         Assert.Equal(new Vector2(500, 400), flip.CurPageLeft.GetComponent<RectTransform>().sizeDelta);
+
+        flip.OpenPage(0);
+        Engine.Run(0.6f);
+        Assert.True(flip.Pages[0].activeSelf);
+        flip.OpenPage(1);
+        Engine.Run(0.2f);
+        flip.OpenPage(2);
+        Engine.Run(0.6f);
+        Assert.Equal(0, flip.CurSubPanel.transform.childCount);
+        Assert.Equal(new[] { false, false, true }, flip.Pages.Select(p => p.activeSelf));
     }
 
     [Fact]
