@@ -11,10 +11,14 @@ public class imagelocalizationController : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // Subscribes and never unsubscribes, so the event keeps a reference to this component
-        // after it is destroyed.
+        // Unsubscribed in OnDestroy, so the event keeps no destroyed component.
         GameController.GameControllerChangeLang += menucontrollerChangeLang;
         menucontrollerChangeLang();
+    }
+
+    void OnDestroy()
+    {
+        GameController.GameControllerChangeLang -= menucontrollerChangeLang;
     }
 
     void menucontrollerChangeLang()

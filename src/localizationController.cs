@@ -22,6 +22,11 @@ public class localizationController : MonoBehaviour
 
     }
 
+    private void OnDestroy()
+    {
+        GameController.GameControllerChangeLang -= GameControllerChangeLang;
+    }
+
     void GameControllerChangeLang()
     {
         menucontrollerChangeLang();

@@ -123,6 +123,10 @@ public class ComponentTests
         Assert.Equal("да", localizationController.localization("да", "yes"));
         Assert.Same(ru, imagelocalizationController.localization(new[] { ru, en }));
         Assert.Equal("рус", localizationController.getcountrylang());
+        Object.Destroy(label);
+        Object.Destroy(image.gameObject);
+        Engine.Frame(0.02f);
+        GameController.GameControllerChangeLang();
         local.setlang(7);
         Assert.Equal(string.Empty, localizationController.getcountrylang());
     }

@@ -181,7 +181,13 @@ namespace UnityEngine
 
     public class Component : Object
     {
-        public GameObject gameObject { get; internal set; }
+        GameObject owner;
+        // As in Unity, reaching the object of a destroyed component throws.
+        public GameObject gameObject
+        {
+            get { if (destroyed) throw new InvalidOperationException(GetType().Name + " has been destroyed"); return owner; }
+            internal set { owner = value; }
+        }
         public Transform transform { get { return gameObject.transform; } }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
