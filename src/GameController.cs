@@ -130,12 +130,6 @@ public class GameController : MonoBehaviour  {
     {
 
 
-		// This checks the slot of the language still stored, before the new one is written below.
-		if (PlayerPrefs.GetString ("savesome" + PlayerPrefs.GetInt ("lang",0) + lenword,string.Empty) != string.Empty)
-			_guicontroller.button_continue.SetActive (true);
-		else
-			_guicontroller.button_continue.SetActive (false);
-
 		PlayerPrefs.SetInt ("lang",lang);
 		PlayerPrefs.Save ();
 
@@ -143,6 +137,12 @@ public class GameController : MonoBehaviour  {
 
 		GameControllerChangeLang();
 		startnewgame ();
+
+		// Checked once the new game has started, so it shows the new language's slot as it now is.
+		if (PlayerPrefs.GetString ("savesome" + PlayerPrefs.GetInt ("lang",0) + lenword,string.Empty) != string.Empty)
+			_guicontroller.button_continue.SetActive (true);
+		else
+			_guicontroller.button_continue.SetActive (false);
 	}
 
 
