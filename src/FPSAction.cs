@@ -10,7 +10,7 @@ public class FPSAction : MonoBehaviour {
     void Awake()
     {
         if (neversleep)
-            Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+            Screen.sleepTimeout = SleepTimeout.NeverSleep;
         if (upspeed)
             Application.targetFrameRate = fps;
 

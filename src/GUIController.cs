@@ -272,9 +272,8 @@ public class GUIController : MonoBehaviour
                 // Rows stack downward by the prefab height; with height 50 the third row sits at y
                 // = -100.
                 mes.transform.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, -i * messageleght);
-                string head = (wordslist[i].ToString());
 
-                mes.GetComponentInChildren<Text>().text = head.ToUpper();
+                mes.GetComponentInChildren<Text>().text = wordslist[i].ToUpper();
                 // The content height grows with each row; three rows of height 50 give 150.
                 messageboxcontent.GetComponent<RectTransform>().sizeDelta = new Vector2(0, i * messageleght + messageleght);
             }

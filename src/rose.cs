@@ -73,8 +73,7 @@ public class rose : MonoBehaviour
     //***по словарю
     private Dictionary<string, string> run_cpu(string thisfield, ArrayList thisarray_words, ArrayList by_array_words, int level)
     {
-        ArrayList fieldprep;
-        fieldprep = vtme_fieldprepare(thisfield);
+        ArrayList fieldprep = vtme_fieldprepare(thisfield);
 
         Dictionary<string, string> sr;
 
@@ -145,20 +144,17 @@ public class rose : MonoBehaviour
     }
 
     /// <summary>
-    /// Tries each flagged cell as the home of iword[pos]. From there it walks forward through the
-    /// word, then back from the same cell, stepping to a side neighbour that holds the next letter.
-    /// The search is greedy with no backtracking, so a word that needs a different branch is
-    /// missed.
+    /// Tries each flagged cell as the home of iword[pozition]. From there it walks forward through
+    /// the word, then back from the same cell, stepping to a side neighbour that holds the next
+    /// letter. The search is greedy with no backtracking, so a word that needs a different branch
+    /// is missed.
     /// </summary>
-    private Dictionary<string, string> intellect(ArrayList fieldprepare, string iword, int pos)
+    private Dictionary<string, string> intellect(ArrayList fieldprep, string iword, int pozition)
     {
         int j = 0; // координаты
         int i = 0;
         int lenword = iword.Length;
-        int pozition = pos;
         bool sw;
-        //грузим матрицу
-        ArrayList fieldprep = fieldprepare;
 
         for (int k = 0; k < sum_pole; k++)    // - x
             for (int l = 0; l < sum_pole; l++)    //|
@@ -259,7 +255,6 @@ public class rose : MonoBehaviour
                     if (sw)
                     {
                         string sd = string.Empty;
-                        sd = string.Empty;
                         // Builds the cells in word order. A 3-letter word with the new letter at
                         // index 1 in cell 7 could give "12,p-7,13".
                         for (int n = 0; n < (sum_pole * sum_pole); n++)

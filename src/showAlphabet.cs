@@ -37,7 +37,7 @@ public class showAlphabet : MonoBehaviour {
         var sw_line = 5; // буквы по строкам
         // Number of rows, rounded up. 26 letters at five per row give six rows, with the last row
         // holding one letter.
-        var sw_largc = Mathf.CeilToInt((float)currentalphabet.Length / (float)sw_line); // общее число 
+        var sw_largc = Mathf.CeilToInt((float)currentalphabet.Length / sw_line); // общее число 
         // Centres the grid. With 50-wide buttons the first column sits at -100 and the fifth at
         // 100.
         float startX = -(button_alpha.GetComponent<RectTransform>().sizeDelta.x * sw_line) / 2 + button_alpha.GetComponent<RectTransform>().sizeDelta.x / 2;
