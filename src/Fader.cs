@@ -43,19 +43,19 @@ public class Fader : MonoBehaviour {
     IEnumerator DofillIn()
     {
 
-        var canvasGroup = GetComponent<Image>();
+        var image = GetComponent<Image>();
 
-        canvasGroup.fillAmount = 0;
+        image.fillAmount = 0;
 
 
         yield return new WaitForSeconds(waitdelay);
 
 
-        while (canvasGroup.fillAmount < 1)
+        while (image.fillAmount < 1)
         {
             // Each frame adds its share of durationFadeIn; at 2 s and 60 fps that is about 0.0083
             // per frame.
-            canvasGroup.fillAmount += Time.deltaTime / durationFadeIn;
+            image.fillAmount += Time.deltaTime / durationFadeIn;
             yield return null;
         }
 

@@ -18,7 +18,7 @@ public class panel_openwords : MonoBehaviour
     {
         if (this.gameObject.activeSelf)
         {
-            ArrayList wordworkvar = wordcontroller.GetComponent<wordController>().getWordtoByList();
+            ArrayList bywordslist = wordcontroller.GetComponent<wordController>().getWordtoByList();
 
             foreach (Transform child in messageboxcontent.transform)
             {
@@ -29,14 +29,14 @@ public class panel_openwords : MonoBehaviour
 
             float prefheight = messagebuttonpref.GetComponent<RectTransform>().rect.height;
 
-            for (int i = 0; i < wordworkvar.Count; i++)
+            for (int i = 0; i < bywordslist.Count; i++)
             {
                 GameObject temppref = Instantiate(messagebuttonpref, messageboxcontent.transform);
                 // Rows stack downward from the top by the prefab height, and the content height
                 // grows to match so the scroll view covers them all.
                 temppref.transform.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, -i * prefheight);
 
-                var word = wordworkvar[i].ToString();
+                var word = bywordslist[i].ToString();
                 temppref.GetComponentInChildren<Text>().text = word;
 
                 Button mlbutton = temppref.GetComponent<Button>();
